@@ -1,0 +1,7 @@
+namespace MvcAuthorization
+{
+    public interface IAuthorizationProvider
+    {
+        bool IsAuthorizedAction(string controllerName, string actionName, string areaName);
+    }
+}
