@@ -43,8 +43,8 @@ namespace Security.Tests
         [Fact]
         public void ActionResultLinkNeedsListedRole()
         {
-            var result = new RedirectToRouteResult(new RouteValueDictionary(new { action = "Delete", controller = "Users", area = "" }));
-            Assert.Contains("/Users/Delete", Html("Admin").SecureActionLink("Delete", result).ToString());
+            var result = new RedirectToRouteResult(new RouteValueDictionary(new { action = "Delete", controller = "Users", area = "", id = 5 }));
+            Assert.Contains("/Users/Delete?id=5", Html("Admin").SecureActionLink("Delete", result).ToString());
             Assert.Empty(Html("Guest").SecureActionLink("Delete", result).ToString());
         }
 

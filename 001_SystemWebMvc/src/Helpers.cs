@@ -29,9 +29,8 @@ namespace System.Web.Mvc
             MvcHtmlString link = MvcHtmlString.Empty;
             if(provider.IsAuthorizedAction(controller, action, area))
             {
-                // The area is passed explicitly so the link targets the same area that was
-                // authorized.
-                link = LinkExtensions.ActionLink(helper, linkText, action, controller, new { area = area}, htmlAttributes);
+                // All route values go on, so the link keeps the authorized area and parameters.
+                link = LinkExtensions.ActionLink(helper, linkText, action, controller, rvd, HtmlHelper.AnonymousObjectToHtmlAttributes(htmlAttributes));
             }
 
             return link;
